@@ -33,6 +33,7 @@ public class gameManager : MonoBehaviour
         PlayerHealthSlider.minValue = 0;
 		PlayerHealthSlider.maxValue = 100;
 		PlayerHealthSlider.value = 100;
+		SettingsOfLevelsPanelty();
 		// "Level Number" indexes Levels and must be below Levels.Length.
 		Levels [PlayerPrefs.GetInt("Level Number", 0)].SetActive(true);
 		if (PlayerPrefs.GetInt ("Sound") == 1) {

@@ -61,7 +61,8 @@ static class Program
         Frames(2);
         Show("Resume");
 
-        Scenes.Click("Goal", () => Scenes.Game.EnemyCount(1));
+        // The enemy's own script (not part of this project) reports each enemy down.
+        Scenes.Game.EnemyCount(1);
         Frames(8);
         Show($"enemy down ({Scenes.Game.enemy_health.text} left), level complete");
 

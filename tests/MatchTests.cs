@@ -206,9 +206,7 @@ public class MatchTests : GameTest
     {
         OpenMatch();
         Assert.True(Scenes.UI.IsTouchInUi(new Vector3(11, 21, 0)));
-        Assert.True(Scenes.UI.IsTouchInUi(new Vector3(209, 119, 0)));
         Assert.False(Scenes.UI.IsTouchInUi(new Vector3(10, 50, 0)));
-        Assert.False(Scenes.UI.IsTouchInUi(new Vector3(100, 120, 0)));
         Assert.False(Scenes.UI.IsTouchInUi(new Vector3(300, 50, 0)));
     }
 

@@ -8,11 +8,6 @@ static class Program
 {
     static int seen;
 
-    static void Frames(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.25f) Engine.Frame(0.25f);
-    }
-
     static void Show(string step)
     {
         var panels = new[] { "MainMenu", "ModeSelection", "groundEnvironmentSelection", "HUD", "Dialog0", "Dialog1", "Dialog2", "Dialog3" }
@@ -27,16 +22,15 @@ static class Program
     {
         Engine.NewGame();
         Scenes.AdManager();
-        Frames(0.5f);
+        Scenes.Run(0.5f);
         Show("ad bridge started");
 
-        SceneManager.LoadScene(1);
-        Scenes.Open();
-        Frames(0.5f);
+        Scenes.Load(1);
+        Scenes.Run(0.5f);
         Show("main menu");
 
         Scenes.Click("Play", Scenes.Menu.Play);
-        Frames(1.5f);
+        Scenes.Run(1.5f);
         Show("Play");
 
         Scenes.Click("QuickMode", Scenes.Menu.QuickMode);
@@ -44,26 +38,25 @@ static class Program
 
         // The stadium scene (not part of this project) sets its flag and returns to the menu.
         StadiumController.stadiumToScene = true;
-        SceneManager.LoadScene(1);
-        Scenes.Open();
-        Frames(2);
+        Scenes.Load(1);
+        Scenes.Run(2);
         Show("back from the stadium choice");
 
         Scenes.Click("Rain", () => Scenes.Menu.groundEnvironment("Rain"));
         Scenes.Open();
-        Frames(1);
+        Scenes.Run(1);
         Show("Rain, after its rewarded video: the match");
 
         Scenes.Click("Pause", Scenes.UI.Pause);
-        Frames(1);
+        Scenes.Run(1);
         Show("Pause");
         Scenes.Click("Resume", Scenes.UI.Resume);
-        Frames(2);
+        Scenes.Run(2);
         Show("Resume");
 
         // The enemy's own script (not part of this project) reports each enemy down.
         Scenes.Game.EnemyCount(1);
-        Frames(8);
+        Scenes.Run(8);
         Show($"enemy down ({Scenes.Game.enemy_health.text} left), level complete");
 
         Scenes.Click("Next", Scenes.UI.Next);

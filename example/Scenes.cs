@@ -47,6 +47,19 @@ public static class Scenes
         if (scene == 3) Match();
     }
 
+    /// <summary>Loads the scene and builds its objects, as the engine would.</summary>
+    public static void Load(int scene)
+    {
+        SceneManager.LoadScene(scene);
+        Open();
+    }
+
+    /// <summary>Runs frames of the given step for the given seconds.</summary>
+    public static void Run(float seconds, float step = 0.5f)
+    {
+        for (float t = 0; t < seconds; t += step) Engine.Frame(step);
+    }
+
     static void Music()
     {
         var bgs = Make("BGS");

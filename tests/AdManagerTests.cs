@@ -25,7 +25,7 @@ public class AdManagerTests : GameTest
         Assert.Equal(3, ads.ggtype);
         Assert.Null(GameObject.Find("Image"));
 
-        Load(1);
+        Scenes.Load(1);
         Assert.True(Scenes.AdManager() == null);
         Assert.Same(ads, ADManager._instance);
         Assert.NotNull(GameObject.Find("ADManager"));
@@ -38,15 +38,15 @@ public class AdManagerTests : GameTest
         var ads = StartAds(ADManager.gnhw.CN);
         Assert.True(ads.isGuoNei);
         Assert.Equal(2, ads.ggtype);
-        Run(3.5f);
+        Scenes.Run(3.5f);
         Assert.NotNull(GameObject.Find("Image"));
-        Run(0.5f);
+        Scenes.Run(0.5f);
         Assert.Null(GameObject.Find("Image"));
         Assert.Equal(1, ads.flag1);
 
         Engine.NewGame();
         ads = Scenes.AdManager(ADManager.gnhw.APP, isApplication: true);
-        Run(5);
+        Scenes.Run(5);
         Assert.True(ads.isGuoNei);
         Assert.Equal(0, ads.flag1);
     }
@@ -66,10 +66,10 @@ public class AdManagerTests : GameTest
         Engine.NewGame();
         AndroidJavaObject.Strategy = 2;
         var ads = StartAds(ADManager.gnhw.CN);
-        Run(19);
+        Scenes.Run(19);
         ads.showInsert();
         Assert.Equal(1, Asked("showInsert"));
-        Run(0.5f);
+        Scenes.Run(0.5f);
         ads.showInsert();
         Assert.Equal(2, Asked("showInsert"));
 
@@ -85,10 +85,10 @@ public class AdManagerTests : GameTest
     {
         StartAds();
         Time.timeScale = 0;
-        Run(59);
+        Scenes.Run(59);
         Assert.Equal(3, Asked("showBanner"));
         Assert.Equal(1, Asked("showInsert"));
-        Run(0.5f);
+        Scenes.Run(0.5f);
         Assert.Equal(2, Asked("showInsert"));
     }
 
@@ -142,7 +142,7 @@ public class AdManagerTests : GameTest
     public void PlatformCalls_ReachAndroidSide_ExitRunsRegisteredCallback()
     {
         var ads = StartAds();
-        Run(1);
+        Scenes.Run(1);
         ads.yizc();
         ads.more();
         ads.showslts(12, "tip");
@@ -164,9 +164,9 @@ public class AdManagerTests : GameTest
         Time.timeScale = 0;
         int runs = 0;
         ads.setTimeOut(() => runs++, 2);
-        Run(1.5f);
+        Scenes.Run(1.5f);
         Assert.Equal(0, runs);
-        Run(2);
+        Scenes.Run(2);
         Assert.Equal(1, runs);
     }
 }

@@ -15,11 +15,6 @@ public abstract class GameTest
         ChooseTeamMy2.teamToModeSelection = ChooseTeamMy2.playerToTimeSelection = StadiumController.stadiumToScene = false;
     }
 
-    protected static void Run(float seconds, float step = 0.5f)
-    {
-        for (float t = 0; t < seconds; t += step) Engine.Frame(step);
-    }
-
     protected static int Asked(string call) => AndroidJavaObject.Calls.Count(c => c == call);
 
     protected static ADManager StartAds(ADManager.gnhw area = ADManager.gnhw.EN)
@@ -27,12 +22,6 @@ public abstract class GameTest
         var ads = Scenes.AdManager(area);
         Engine.Frame(0.5f);
         return ads;
-    }
-
-    protected static void Load(int scene)
-    {
-        SceneManager.LoadScene(scene);
-        Scenes.Open();
     }
 
     protected static int Scene => SceneManager.GetActiveScene().buildIndex;

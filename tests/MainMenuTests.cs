@@ -6,7 +6,7 @@ public class MainMenuTests : GameTest
     static MainMenuController OpenMenu()
     {
         StartAds();
-        Load(1);
+        Scenes.Load(1);
         Engine.Frame(0.5f);
         return Scenes.Menu;
     }
@@ -25,7 +25,7 @@ public class MainMenuTests : GameTest
         Assert.True(Shown("MainMenu") && !Shown("ModeSelection") && !Shown("groundEnvironmentSelection"));
 
         PlayerPrefs.SetInt("Sound", 0);
-        Load(1);
+        Scenes.Load(1);
         Scenes.Menu.btnSound.isOn = true;
         Engine.Frame(0.5f);
         Assert.Null(Scenes.Menu.localMaterial.mainTexture);
@@ -40,8 +40,8 @@ public class MainMenuTests : GameTest
         Assert.True(Shown("ModeSelection") && !Shown("MainMenu"));
 
         StadiumController.stadiumToScene = true;
-        Load(1);
-        Run(1.5f);
+        Scenes.Load(1);
+        Scenes.Run(1.5f);
         Assert.True(Shown("groundEnvironmentSelection") && !Shown("ModeSelection") && !Shown("MainMenu"));
         Assert.Equal(1, Asked("showInsert"));
         Engine.Frame(0.5f);
@@ -66,9 +66,9 @@ public class MainMenuTests : GameTest
     {
         OpenMenu().Play();
         Assert.True(Shown("ModeSelection"));
-        Run(0.5f);
+        Scenes.Run(0.5f);
         Assert.Equal(1, Asked("showInsert"));
-        Run(0.5f);
+        Scenes.Run(0.5f);
         Assert.Equal(2, Asked("showInsert"));
     }
 
@@ -78,19 +78,19 @@ public class MainMenuTests : GameTest
         OpenMenu().PrecticeMode();
         Assert.Equal((1, 2), (PlayerPrefs.GetInt("GamePlayMode"), Scene));
 
-        Load(1);
+        Scenes.Load(1);
         AndroidJavaObject.VideoAnswer = "onVideoClose";
         Scenes.Menu.QuickMode();
         Assert.Equal((1, 1), (PlayerPrefs.GetInt("GamePlayMode"), Scene));
         AndroidJavaObject.VideoAnswer = "onVideoComplete";
         Scenes.Menu.QuickMode();
         Assert.Equal((2, 2), (PlayerPrefs.GetInt("GamePlayMode"), Scene));
-        Load(1);
+        Scenes.Load(1);
         Scenes.Menu.QuickMode();
         Assert.Equal(2, Scene);
         Assert.Equal(2, Asked("showVideo"));
 
-        Load(1);
+        Scenes.Load(1);
         Scenes.Menu.WorldCup();
         Assert.Equal((3, 2), (PlayerPrefs.GetInt("GamePlayMode"), Scene));
         Assert.Equal(3, Asked("showVideo"));
@@ -112,12 +112,12 @@ public class MainMenuTests : GameTest
         Assert.True(MainMenuController.sceneToTimeMode);
         Assert.Equal(0, Asked("showVideo"));
 
-        Load(1);
+        Scenes.Load(1);
         Engine.Frame(0.5f);
         Scenes.Menu.groundEnvironment("Rain");
         Assert.Equal((2, 3, 1), (PlayerPrefs.GetInt("GroundEnvir"), Scene, Asked("showVideo")));
 
-        Load(1);
+        Scenes.Load(1);
         Engine.Frame(0.5f);
         Scenes.Menu.groundEnvironment("Back");
         Assert.Equal(3, Scene);

@@ -8,7 +8,7 @@ public class MatchTests : GameTest
         PlayerPrefs.SetInt("Level Number", level);
         PlayerPrefs.SetInt("Level NumberP", level);
         StartAds();
-        Load(3);
+        Scenes.Load(3);
         Engine.Frame(0.5f);
         return Scenes.Game;
     }
@@ -25,7 +25,7 @@ public class MatchTests : GameTest
         Assert.True(game.Levels[1].activeSelf && !game.Levels[0].activeSelf);
         Assert.Equal(120, game.gameTime);
         Assert.Equal("2", game.enemy_health.text);
-        Run(1);
+        Scenes.Run(1);
         Assert.Equal("01:59:00", game.gamePlayTime.text);
     }
 
@@ -33,17 +33,17 @@ public class MatchTests : GameTest
     public void TimeRunningOut_ShowsFailedDialogAt3s_InterstitialThenFreezeAt5s()
     {
         var game = OpenMatch();
-        Run(59.5f);
+        Scenes.Run(59.5f);
         Assert.False(Shown(2));
-        Run(3);
+        Scenes.Run(3);
         Assert.True(Shown(2));
         int asked = Asked("showInsert");
-        Run(1);
+        Scenes.Run(1);
         Assert.Equal(asked, Asked("showInsert"));
-        Run(0.5f);
+        Scenes.Run(0.5f);
         Assert.Equal(asked + 1, Asked("showInsert"));
         Assert.Equal(1, Time.timeScale);
-        Run(0.5f);
+        Scenes.Run(0.5f);
         Assert.Equal(0, Time.timeScale);
     }
 
@@ -52,7 +52,7 @@ public class MatchTests : GameTest
     {
         PlayerPrefs.SetInt("Level Completed", 3);
         OpenMatch(2);
-        Run(2);
+        Scenes.Run(2);
         Assert.Equal(4, PlayerPrefs.GetInt("Level Completed"));
     }
 
@@ -63,19 +63,19 @@ public class MatchTests : GameTest
         game.Play();
         Assert.True(game.hud.activeSelf);
         game.EnemyCount(1);
-        Run(6);
+        Scenes.Run(6);
         Assert.Equal("1", game.enemy_health.text);
         Assert.False(Shown(1));
 
         game.EnemyCount(1);
         Assert.False(GameObject.FindWithTag("BGS").GetComponent<AudioSource>().isPlaying);
-        Run(4.5f);
+        Scenes.Run(4.5f);
         Assert.False(Shown(1));
-        Run(0.5f);
+        Scenes.Run(0.5f);
         Assert.True(Shown(1));
-        Run(1.5f);
+        Scenes.Run(1.5f);
         Assert.Equal(2, Asked("showInsert"));
-        Run(1.5f);
+        Scenes.Run(1.5f);
         Assert.Equal(0, Time.timeScale);
     }
 
@@ -86,7 +86,7 @@ public class MatchTests : GameTest
         for (int i = 0; i < 7; i++) game.EnemyCount(1);
         Assert.True(Shown(3));
         Assert.False(Shown(1));
-        Run(3);
+        Scenes.Run(3);
         Assert.Equal(0, Time.timeScale);
     }
 
@@ -95,12 +95,12 @@ public class MatchTests : GameTest
     {
         var game = OpenMatch();
         game.CalculatePlayerHealth(60);
-        Run(3);
+        Scenes.Run(3);
         Assert.Equal(40, game.PlayerHealthSlider.value);
         Assert.False(Shown(2));
         game.CalculatePlayerHealth(60);
         Assert.Equal(0, game.PlayerHealthSlider.value);
-        Run(3);
+        Scenes.Run(3);
         Assert.True(Shown(2));
     }
 
@@ -108,9 +108,9 @@ public class MatchTests : GameTest
     public void Pause_HoldsTimeAtZeroUntilResume_InterstitialAfter1p5sRunning()
     {
         OpenMatch();
-        Run(1);
+        Scenes.Run(1);
         Scenes.Click("Pause", Scenes.UI.Pause);
-        Run(3);
+        Scenes.Run(3);
         Assert.True(Shown(0));
         Assert.Null(GameObject.Find("Canvas0"));
         Assert.Equal(0, Time.timeScale);
@@ -119,7 +119,7 @@ public class MatchTests : GameTest
         Scenes.Click("Resume", Scenes.UI.Resume);
         Assert.False(Shown(0));
         Assert.NotNull(GameObject.Find("Canvas2"));
-        Run(1.5f);
+        Scenes.Run(1.5f);
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(2, Asked("showInsert"));
     }
@@ -133,7 +133,7 @@ public class MatchTests : GameTest
         Assert.Equal((0, 2), (PlayerPrefs.GetInt("Round_"), Scene));
 
         PlayerPrefs.SetInt("GamePlayMode", 3);
-        Load(3);
+        Scenes.Load(3);
         Scenes.UI.Next();
         Assert.Equal((1, 2), (PlayerPrefs.GetInt("Round_"), Scene));
     }
@@ -165,17 +165,17 @@ public class MatchTests : GameTest
 
         ChooseTeamMy2.playerToTimeSelection = true;
         PlayerPrefs.SetInt("GamePlayMode", 3);
-        Load(3);
+        Scenes.Load(3);
         Scenes.UI.Menu();
         Assert.Equal(1, Scene);
         Assert.True(ChooseTeamMy2.playerToTimeSelection);
         PlayerPrefs.SetInt("GamePlayMode", 1);
-        Load(3);
+        Scenes.Load(3);
         Scenes.UI.Menu();
         Assert.False(ChooseTeamMy2.playerToTimeSelection);
 
         PlayerPrefs.SetInt("firstTime", 1);
-        Load(3);
+        Scenes.Load(3);
         Time.timeScale = 0;
         Scenes.UI.MenuOfOver();
         Assert.Equal((1, 0, 1f), (Scene, PlayerPrefs.GetInt("firstTime"), Time.timeScale));
@@ -214,7 +214,7 @@ public class MatchTests : GameTest
     public void WayPoints_StepTowardCurrentWaypoint_MoveOnWhenClose_WrapToFirst()
     {
         StartAds();
-        Load(3);
+        Scenes.Load(3);
         var walker = Scenes.Walker;
         Engine.Frame(0.5f);
         Assert.False(walker.OnStartPos);

@@ -81,7 +81,7 @@ public static class Scenes
         Music();
     }
 
-    static void Match()
+    public static void Match()
     {
         Dialogs = Make("Dialogs").AddComponent<menuManager1>();
         Dialogs.dialogBoxes = new GameObject[6];

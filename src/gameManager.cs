@@ -19,6 +19,8 @@ public class gameManager : MonoBehaviour
     public float EnemyHealth;
     public float EnemyCounter;
     public bool missionCompleted;
+    // Set by the first result coroutine; a match shows one result.
+    bool matchOver;
 	public GameObject hud;
 	public AudioClip btnClickSound;
 	public menuManager1 dialogManager;
@@ -84,6 +86,8 @@ public class gameManager : MonoBehaviour
 
     IEnumerator MissionFailed()
     {	
+        if (matchOver) yield break;
+        matchOver = true;
         if (PlayerPrefs.GetInt("Sound") == 1)
         {
         }
@@ -108,6 +112,8 @@ public class gameManager : MonoBehaviour
 
     IEnumerator MissionCompleted()
 	{	
+        if (matchOver) yield break;
+        matchOver = true;
 		GameObject.FindWithTag ("BGS").GetComponent<AudioSource> ().Stop ();
         // The dialog shows at 5 s, the ad 1.5 s later and the freeze at 8 s, which keeps the ad
         // ahead of the freeze.
@@ -127,6 +133,8 @@ public class gameManager : MonoBehaviour
 
     IEnumerator GameCompleted()
     {
+        if (matchOver) yield break;
+        matchOver = true;
 		
 			dialogManager.LoadDialogBox(3);
 			GameObject.Find("BGS").GetComponent<AudioSource>().Stop();

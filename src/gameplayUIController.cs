@@ -87,7 +87,8 @@ public class gameplayUIController : MonoBehaviour {
         gamePlayCanves[1].SetActive(true);
         gamePlayCanves[2].SetActive(true);
         Time.timeScale = 1.0f;
-        // Only scenes 3 and 4 are reloaded. Elsewhere only the canvases are restored.
+        flag = 1;
+        // Only scenes 3 and 4 are reloaded. Elsewhere only the canvases and running time are restored.
         if (Application.loadedLevel == 3)
         {
 
@@ -175,6 +176,7 @@ public class gameplayUIController : MonoBehaviour {
     public void Carrer()
     {
 
+        flag = -1;
         dialogManager.LoadDialogBox(4);
         Time.timeScale = 0f;
     }
@@ -186,6 +188,7 @@ public class gameplayUIController : MonoBehaviour {
     }
     public void OK()
     {
+        flag = 1;
         dialogManager.UnLoadDialogBox(4);
         Time.timeScale = 1f;
     }

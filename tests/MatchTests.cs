@@ -45,6 +45,8 @@ public class MatchTests : GameTest
         Assert.Equal(1, Time.timeScale);
         Scenes.Run(0.5f);
         Assert.Equal(0, Time.timeScale);
+        Scenes.Run(10);
+        Assert.Equal(asked + 1, Asked("showInsert"));
     }
 
     [Fact]
@@ -77,6 +79,8 @@ public class MatchTests : GameTest
         Assert.Equal(2, Asked("showInsert"));
         Scenes.Run(1.5f);
         Assert.Equal(0, Time.timeScale);
+        Scenes.Run(110);
+        Assert.False(Shown(2));
     }
 
     [Fact]
@@ -102,6 +106,9 @@ public class MatchTests : GameTest
         Assert.Equal(0, game.PlayerHealthSlider.value);
         Scenes.Run(3);
         Assert.True(Shown(2));
+        game.CalculatePlayerHealth(10);
+        Scenes.Run(5);
+        Assert.Equal(2, Asked("showInsert"));
     }
 
     [Fact]
@@ -154,6 +161,14 @@ public class MatchTests : GameTest
         AndroidJavaObject.VideoAnswer = "onVideoComplete";
         Scenes.UI.winReward();
         Assert.Null(GameObject.Find("GameManager"));
+
+        Scenes.Load(5);
+        Scenes.Match();
+        Scenes.Run(1);
+        Scenes.Click("Pause", Scenes.UI.Pause);
+        Scenes.UI.Retry();
+        Scenes.Run(1);
+        Assert.Equal((5, 1f), (Scene, Time.timeScale));
     }
 
     [Fact]
@@ -186,9 +201,11 @@ public class MatchTests : GameTest
     {
         OpenMatch();
         Scenes.UI.Carrer();
+        Scenes.Run(1);
         Assert.True(Shown(4));
         Assert.Equal(0, Time.timeScale);
         Scenes.UI.OK();
+        Scenes.Run(1);
         Assert.False(Shown(4));
         Assert.Equal(1, Time.timeScale);
 

@@ -227,6 +227,7 @@ public class ADManager : MonoBehaviour
         print("==showInsert==");
         AndroidJavaClass jc = new AndroidJavaClass(calssl);
         jc.CallStatic("showInsert");
+        jc.Dispose();
     }
 
     public void showBanner()
@@ -234,13 +235,15 @@ public class ADManager : MonoBehaviour
         print("==showBanner==");
         AndroidJavaClass jc = new AndroidJavaClass(calssl);
         jc.CallStatic("showBanner");
+        jc.Dispose();
     }
 
 
     public void showVideo(ADCallback adc,int index)
     {
-        // Clears any action left from the Action overload so the reward goes to adc.
+        // Clears any action and fail callback left from the Action overload so the answer goes to adc.
         action = null;
+        falsecb = null;
 
         print("==showVideo==");
         ADIndex = index;
@@ -285,6 +288,7 @@ public class ADManager : MonoBehaviour
     {
         action = action1;
         this.falsecb = falsecb;
+        adcallback = null;
         if (ggtype == 0)
         {
             onVideoComplete();

@@ -211,7 +211,7 @@ public class gameManager : MonoBehaviour
 				enemy_health.text = string.Empty + 7;
 				break;
 			case 13:
-				gameTime = 302; 
+				gameTime = 320; 
 				enemy_health.text = string.Empty + 7;
 				break;
 			case 14:

@@ -120,7 +120,6 @@ public class ADManager : MonoBehaviour
         winobj = transform.Find("Canvas_AD").Find("ADTest").Find("win").gameObject;
 
 
-        int h = Screen.height;
         float bannerH = banerobj.GetComponent<RectTransform>().rect.height;
         // Puts the test banner's centre half its height above y 0, so a centred pivot rests it on
         // the bottom edge.
@@ -187,12 +186,11 @@ public class ADManager : MonoBehaviour
         for(int i = 0; i < tlist.Count; i++)
         {
             Action a = tlist[i];
-            float tt = times[tlist[i]];
             times[a] = times[a]-Time.unscaledDeltaTime;
-            if(times[tlist[i]]<= 0)
+            if(times[a]<= 0)
             {
-                tlist[i]();
-                times.Remove(tlist[i]);
+                a();
+                times.Remove(a);
             }
         }
     }

@@ -24,14 +24,13 @@ public class gameplayUIController : MonoBehaviour {
     {
         _mapWidth = trans.GetComponent<RectTransform>().rect.width;
         _mapHight = trans.GetComponent<RectTransform>().rect.height;
-        Vector2 a = (Vector2)trans.position;
-        return a;
+        return trans.position;
     }
 
     public bool IsTouchInUi(Vector3 pos)
     {
         bool b = false;
-        Vector3 a = (Vector3)GetUiToScreenPos(_map);
+        Vector2 a = GetUiToScreenPos(_map);
         // The bounds are strict, so edge points count as outside. The position is treated as the
         // lower-left corner of the rect.
         if (pos.x < (a.x + _mapWidth) && pos.x > (a.x) && pos.y < (a.y + _mapHight) && pos.y > (a.y))
@@ -215,7 +214,7 @@ public class gameplayUIController : MonoBehaviour {
         if (PlayerPrefs.GetInt("Sound") == 0)
         {
         }
-        Debug.Log(EventSystem.current.currentSelectedGameObject.name.ToString());
+        Debug.Log(EventSystem.current.currentSelectedGameObject.name);
     }
 
     public void buttonClick()

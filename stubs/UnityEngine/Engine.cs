@@ -213,11 +213,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => Engine.Keys.Contains(key);
     }
 
-    public static class Screen
-    {
-        public static int height = 1920;
-    }
-
     public static class Mathf
     {
         public static float Floor(float f) => MathF.Floor(f);
